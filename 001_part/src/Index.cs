@@ -1,0 +1,12 @@
+using System;
+
+public struct Index{
+	public int row;
+	public int col;
+
+	public Index(int row, int col)
+	{
+		this.row = row;
+		this.col = col;
+	}
+}
