@@ -186,6 +186,7 @@ public class BLOCK : MonoBehaviour {
 		if(rotagteNum == 4){
 			rotagteNum = 0;
 		}
+		score = 0;
 		
 		makeBlock(rotagteNum + 1);        
 	}
