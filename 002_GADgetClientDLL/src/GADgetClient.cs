@@ -14,7 +14,7 @@ namespace GADgetClientDLL
 
         private int m_invId;
 
-        private static string m_base_address = "http://203.0.113.10/";
+        public static string m_base_address = "http://203.0.113.10/";
         public string m_devKey = "";
         public string m_app = "";
 
