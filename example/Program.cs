@@ -103,7 +103,11 @@ public static class Program
 
 	static string Text(string label) { return Host.Find(label).GetComponent<UILabel>().text; }
 
-	static bool Shown(string panel) { return Host.Find(panel).transform.localPosition.x == 0 && Host.Find(panel).transform.localPosition.y == 0; }
+	static bool Shown(string panel)
+	{
+		Vector3 p = Host.Find(panel).transform.localPosition;
+		return p.x == 0 && p.y == 0;
+	}
 
 	static void Show()
 	{

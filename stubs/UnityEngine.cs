@@ -265,7 +265,7 @@ namespace UnityEngine
 	public class WWW
 	{
 		static readonly HttpClient http = new HttpClient();
-		public string text = "", error;
+		public string text = "";
 		public Texture2D texture;
 
 		public WWW(string url)
@@ -281,7 +281,7 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				error = e.Message;
+				Host.Print("[www] " + url.Trim() + ": " + e.Message);
 			}
 		}
 	}
