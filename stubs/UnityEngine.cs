@@ -261,12 +261,13 @@ namespace UnityEngine
 		public static void LogWarning(object message) { Host.Print("[warning] " + message); }
 	}
 
-	/// <summary>A real HTTP GET, done when it is made; an image answer also gives a texture.</summary>
+	/// <summary>A real HTTP GET, done when it is made; an image answer also gives a texture, a new one each read, as in Unity.</summary>
 	public class WWW
 	{
 		static readonly HttpClient http = new HttpClient();
 		public string text = "";
-		public Texture2D texture;
+		string image;
+		public Texture2D texture { get { return image == null ? null : new Texture2D { name = image }; } }
 
 		public WWW(string url)
 		{
@@ -276,7 +277,7 @@ namespace UnityEngine
 				{
 					text = r.Content.ReadAsStringAsync().Result;
 					if (r.Content.Headers.ContentType != null && r.Content.Headers.ContentType.MediaType.StartsWith("image/"))
-						texture = new Texture2D { name = url.Trim() };
+						image = url;
 				}
 			}
 			catch (Exception e)

@@ -11,13 +11,15 @@ public class GadgetTests : World
 	{
 		Do("load gadget");
 		Assert.Equal(Scenes.adServer.address + "ad.png", Shown("quad1").name);
-		Assert.Equal(Scenes.adServer.address + "ad.png", Shown("quad2").name);
+		Texture first = Shown("quad1");
+		Assert.Same(first, Shown("quad2"));
 		Assert.Equal(1, Saw("[ad server] /adreq/?inv="));
 		Assert.Equal(1, Saw("[ad server] /imp/?inv="));
 		Assert.Equal(1, Saw("[ad server] /imp_gadget/?inv="));
 		Assert.Equal(2, Saw("ReportRenderComplete=1"));
 		Do("wait 10");
 		Assert.Equal(2, Saw("[ad server] /adreq/?inv="));
+		Assert.True(first == null);
 		Do("pause", "resume");
 		Assert.Equal(3, Saw("[ad server] /adreq/?inv="));
 	}
@@ -28,7 +30,7 @@ public class GadgetTests : World
 		Host.Load("gadget");
 		Get<GADgetClient>("GADgetClient").m_devKey = "";
 		Host.Run(0.5f);
-		Assert.True(Saw("[ad server] /adreq/?inv=") > 0);
+		Assert.Equal(1, Saw("[ad server] /adreq/?inv="));
 		Assert.Null(Shown("quad1"));
 		Assert.Equal(0, Saw("[ad server] /imp"));
 	}

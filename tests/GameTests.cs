@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -58,10 +59,16 @@ public class GameTests : World
 	{
 		Do("load Main");
 		for (int y = 2; y < 10; y++) Board().nums[0, y] = 1;
-		Do("send block_1 setTuto 3", "drag 1 0 0");
+		Do("send block_1 setTuto 3");
+		GameManager gm = Get<GameManager>("GameManager");
+		// A press on another piece while the line clears.
+		IEnumerator PressDuringTheClear() { yield return new WaitForSeconds(0.2f); gm.gameObject.SendMessage("selectBlock", Host.Find("block_2")); }
+		gm.StartCoroutine(PressDuringTheClear());
+		Do("drag 1 0 0");
 		Assert.All(Enumerable.Range(0, 10), y => Assert.Equal(0, Board().nums[0, y]));
 		Assert.Equal("12", Score());
 		Assert.Equal(1, Saw("[sound] snd_correct"));
+		Assert.Equal(0.6f, Get<BLOCK>("block_2").transform.localScale.x);
 	}
 
 	[Fact]

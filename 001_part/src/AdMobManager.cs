@@ -135,6 +135,7 @@ public class AdMobManager : Singleton<AdMobManager>
 
     public void loadRank()
     {
+        GooglePlayManager.ActionScoresListLoaded -= OnLeaderBoardsLoaded;
         GooglePlayManager.ActionScoresListLoaded += OnLeaderBoardsLoaded;
         GPBoardTimeSpan span = GPBoardTimeSpan.ALL_TIME;
         GPCollectionType coll = GPCollectionType.GLOBAL;

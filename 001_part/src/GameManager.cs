@@ -85,6 +85,7 @@ public class GameManager : MonoBehaviour {
 
 	void init(){
 		score = 0;
+		combo = 0;
 		scoreTxt.text = score.ToString();
 		bestTxt.text = Vars.bestScore.ToString();
 		grid = GetComponent<Grid>();
@@ -277,6 +278,7 @@ public class GameManager : MonoBehaviour {
 		curBlock.SetActive(false);
 		curBlock = null;
 
+		touchEnable = false;
 		StartCoroutine(checkMatch(curBlockArr));
 	}
 

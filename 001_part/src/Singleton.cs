@@ -34,7 +34,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 		}
 	}
 	
-	public void OnDestroy () {
+	public void OnApplicationQuit () {
 		applicationIsQuitting = true;
 	}
 }

@@ -27,6 +27,7 @@ namespace GADgetClientDLL
         private string m_responseUrl = "";
 
         private IEnumerator refreshLoop_coroutine = null;
+        private Texture2D m_texture = null;
 
 
         public enum AD_TYPE
@@ -65,14 +66,17 @@ namespace GADgetClientDLL
             yield return www;
             if (m_TargetMaterial != null)
             {
-                if (www.texture != null)
+                Texture2D texture = www.texture;
+                if (texture != null)
                 {
                     foreach (UnityEngine.GameObject item in m_TargetMaterial)
                     {
                         if (item == null) continue;
-                        if (item.GetComponent<MeshRenderer>().material.mainTexture != www.texture)
-                            item.GetComponent<MeshRenderer>().material.mainTexture = www.texture;
+                        if (item.GetComponent<MeshRenderer>().material.mainTexture != texture)
+                            item.GetComponent<MeshRenderer>().material.mainTexture = texture;
                     }
+                    if (m_texture != null) Destroy(m_texture);
+                    m_texture = texture;
                     SendRenderComplete();
                 }
             }
@@ -120,7 +124,7 @@ namespace GADgetClientDLL
                         Debug.Log(TAG + "RefreshLoop error=" + ex);
                     }
                 }
-                yield return new WaitForSeconds(System.Convert.ToSingle(onnuri.refresh));
+                yield return new WaitForSeconds(string.IsNullOrEmpty(onnuri.refresh) ? m_refresh_delay : System.Convert.ToSingle(onnuri.refresh));
             }
         }
 
@@ -136,7 +140,7 @@ namespace GADgetClientDLL
             string result = "";
             while (myMatch.Success)
             {
-                string value = myMatch.Value + Environment.NewLine;
+                string value = myMatch.Value;
                 value = value.Replace(k, "").Replace(" ", "").Replace("\"", "");
                 result += value;
                 myMatch = myMatch.NextMatch();
