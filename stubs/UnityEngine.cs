@@ -282,7 +282,7 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				Host.Print("[www] " + url.Trim() + ": " + e.Message);
+				Host.Print("[www] " + url + ": " + e.Message);
 			}
 		}
 	}

@@ -10,8 +10,8 @@ public class GadgetTests : World
 	public void TheClientShowsTheServersAdReportsItAndAsksAgain()
 	{
 		Do("load gadget");
-		Assert.Equal(Scenes.adServer.address + "ad.png", Shown("quad1").name);
 		Texture first = Shown("quad1");
+		Assert.Equal(Scenes.adServer.address + "ad.png", first.name);
 		Assert.Same(first, Shown("quad2"));
 		Assert.Equal(1, Saw("[ad server] /adreq/?inv="));
 		Assert.Equal(1, Saw("[ad server] /imp/?inv="));
