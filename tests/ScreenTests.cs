@@ -76,7 +76,7 @@ public class ScreenTests : World
 	{
 		Host.SetPlatform(RuntimePlatform.Android);
 		Do("load menu");
-		AdMobManager ads = Singleton<AdMobManager>.Instance;
+		AdMobManager ads = AdMobManager.Instance;
 		ads.ShowInterstitialAd();
 		Assert.Equal(1, Saw("[admob] interstitial shown"));
 		Assert.Equal(2, Saw("[admob] interstitial loaded"));
@@ -90,7 +90,7 @@ public class ScreenTests : World
 	[Fact]
 	public void ScoresAndAchievementsAreSentOnlyWhileSignedIn()
 	{
-		AdMobManager ads = Singleton<AdMobManager>.Instance;
+		AdMobManager ads = AdMobManager.Instance;
 		ads.submitScore(1, 900);
 		ads.achivementComplete(4);
 		Assert.Equal(0, Saw("[play] score") + Saw("[play] achievement"));

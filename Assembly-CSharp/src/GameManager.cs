@@ -101,9 +101,9 @@ public class GameManager : MonoBehaviour {
 		Vars.playTime++;
 		PlayerPrefs.SetInt("playTime",Vars.playTime);
 		
-		Singleton<AdMobManager>.Instance.achivementComplete(1);
-		Singleton<AdMobManager>.Instance.achivementComplete(2);
-		Singleton<AdMobManager>.Instance.achivementComplete(3);
+		AdMobManager.Instance.achivementComplete(1);
+		AdMobManager.Instance.achivementComplete(2);
+		AdMobManager.Instance.achivementComplete(3);
 	}
 
 	void makeCube(int x,int y,int type){
@@ -217,7 +217,7 @@ public class GameManager : MonoBehaviour {
 	public void HandleTouchEnded(Finger f){
 		if(!checkEnable()){
 			if(curBlock != null){
-				Singleton<AudioManager>.Instance.Play(Vars.soundSource.getSnd("snd_incorrect"));
+				AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_incorrect"));
 				curBlock.SendMessage("resetPos");
 			}
 		}else{
@@ -242,12 +242,12 @@ public class GameManager : MonoBehaviour {
 	void parkBlock(){
 		if(!isInArear()){
 			touchEnable = true;
-			Singleton<AudioManager>.Instance.Play(Vars.soundSource.getSnd("snd_incorrect"));
+			AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_incorrect"));
 			curBlock.SendMessage("resetPos");
 			curBlock = null;
 			return;
 		}
-		Singleton<AudioManager>.Instance.Play(Vars.soundSource.getSnd("snd_drop"));
+		AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_drop"));
 		int xx = curBlock.GetComponent<BLOCK>().num.Length;
 		
 		List<Index> curBlockArr = new List<Index>();
@@ -445,28 +445,28 @@ public class GameManager : MonoBehaviour {
 
 		if(corrcetLineCount > 0){
 			//점수로직
-			Singleton<AudioManager>.Instance.Play(Vars.soundSource.getSnd("snd_correct"));
+			AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_correct"));
 			int addScore = corrcetLineCount*10;
 
 			if(corrcetLineCount == 2){
 				addScore += 10;
 				score += 10;
-				Singleton<AdMobManager>.Instance.achivementComplete(4);
+				AdMobManager.Instance.achivementComplete(4);
 			}
 			if(corrcetLineCount == 3){
 				addScore += 20;
 				score += 20;
-				Singleton<AdMobManager>.Instance.achivementComplete(5);
+				AdMobManager.Instance.achivementComplete(5);
 			}
 			if(corrcetLineCount == 4){
 				addScore += 30;
 				score += 30;
-				Singleton<AdMobManager>.Instance.achivementComplete(6);
+				AdMobManager.Instance.achivementComplete(6);
 			}
 			if(corrcetLineCount == 5){
 				addScore += 100;
 				score += 100;
-				Singleton<AdMobManager>.Instance.achivementComplete(7);
+				AdMobManager.Instance.achivementComplete(7);
 			}
 			if(corrcetLineCount == 6){
 				addScore += 200;
@@ -559,8 +559,8 @@ public class GameManager : MonoBehaviour {
 		pauseTxt.text = "GAME\nOVER";
 		Debug.Log ("GameLose");
 		panel_exit.transform.localPosition = new Vector3(0,0,0);
-		Singleton<AdMobManager>.Instance.submitScore(1,score);
-		Singleton<AdMobManager>.Instance.bannerShow(2);
+		AdMobManager.Instance.submitScore(1,score);
+		AdMobManager.Instance.bannerShow(2);
 	}
 
 	void pauseGame(){
@@ -573,13 +573,13 @@ public class GameManager : MonoBehaviour {
 		replayBtn.transform.localPosition = new Vector3(0,-470,0);
 		exitBtn.transform.localPosition = new Vector3(240,-470,0);
 		pauseTxt.text = "PAUSE";
-		Singleton<AdMobManager>.Instance.bannerShow(2);
+		AdMobManager.Instance.bannerShow(2);
 	}
 
 	void resumeGame(){
 		isPause = false;
 		panel_exit.transform.localPosition = new Vector3(0,2000,0);
-		Singleton<AdMobManager>.Instance.bannerShow(1);
+		AdMobManager.Instance.bannerShow(1);
 	}
 
 	void replayGame(){
@@ -593,19 +593,19 @@ public class GameManager : MonoBehaviour {
 			}
 		}
 		init();
-		Singleton<AdMobManager>.Instance.ShowInterstitialAd();
+		AdMobManager.Instance.ShowInterstitialAd();
 	}
 
 	void resumeClick(){
-		Singleton<AudioManager>.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
+		AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
 		Invoke("resumeGame",0.3f);
 	}
 	void replayClick(){
-		Singleton<AudioManager>.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
+		AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
 		Invoke("replayGame",0.3f);
 	}
 	void soundClick(){
-		Singleton<AudioManager>.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
+		AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
 		Debug.Log("snd "+Vars.snd);
 		if(Vars.snd==0)Vars.snd= 1;
 		else if(Vars.snd==1)Vars.snd= 0;
@@ -613,15 +613,15 @@ public class GameManager : MonoBehaviour {
 		setSndBtn();
 	}
 	void pauseClick(){
-		Singleton<AudioManager>.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
+		AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
 		Invoke("pauseGame",0.3f);
 	}
 	void exitClick(){
-		Singleton<AudioManager>.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
+		AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
 		Invoke("exit",0.3f);
 	}
 	void exit(){
-		Singleton<AdMobManager>.Instance.ShowInterstitialAd();
+		AdMobManager.Instance.ShowInterstitialAd();
 		Application.LoadLevel("menu");
 	}
 }

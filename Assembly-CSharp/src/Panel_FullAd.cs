@@ -48,8 +48,8 @@ public class Panel_FullAd : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		SA.Common.Pattern.Singleton<AndroidGoogleAnalytics>.instance.StartTracking();
-		SA.Common.Pattern.Singleton<AndroidGoogleAnalytics>.instance.SetTrackerID( "UA-XXXXXXXX-X" );
+		AndroidGoogleAnalytics.instance.StartTracking();
+		AndroidGoogleAnalytics.instance.SetTrackerID( "UA-XXXXXXXX-X" );
 
 		// Candidate indexes 0 to 7, one per game. setImg removes each pick, so the three slots
 		// never show the same game.
@@ -123,21 +123,21 @@ public class Panel_FullAd : MonoBehaviour
 	/// </summary>
 	private void adClick_1()
 	{
-		SA.Common.Pattern.Singleton<AndroidGoogleAnalytics>.instance.SendEvent( "AdClick", adName[num_1], "1", 1 );
+		AndroidGoogleAnalytics.instance.SendEvent( "AdClick", adName[num_1], "1", 1 );
 		Application.OpenURL( adUrls[num_1] );
 		next();
 	}
 
 	private void adClick_2()
 	{
-		SA.Common.Pattern.Singleton<AndroidGoogleAnalytics>.instance.SendEvent( "AdClick", adName[num_2], "1", 1 );
+		AndroidGoogleAnalytics.instance.SendEvent( "AdClick", adName[num_2], "1", 1 );
 		Application.OpenURL( adUrls[num_2] );
 		next();
 	}
 
 	private void adClick_3()
 	{
-		SA.Common.Pattern.Singleton<AndroidGoogleAnalytics>.instance.SendEvent( "AdClick", adName[num_3], "1", 1 );
+		AndroidGoogleAnalytics.instance.SendEvent( "AdClick", adName[num_3], "1", 1 );
 		Application.OpenURL( adUrls[num_3] );
 		next();
 	}

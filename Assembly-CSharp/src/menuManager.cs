@@ -35,7 +35,7 @@ public class menuManager : MonoBehaviour {
 		exitPanel.transform.localPosition = new Vector3(2000,0,0);
 		if (!GameObject.Find ("AdMobManager"))
 		{
-			Singleton<AdMobManager>.Instance.Init();
+			AdMobManager.Instance.Init();
 		}
 
 		if(Vars.screenWid == 0){
@@ -56,12 +56,12 @@ public class menuManager : MonoBehaviour {
 	}
 
 	void playGame(){
-		Singleton<AudioManager>.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
+		AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
 		Application.LoadLevel("Main");
 	}
 
 	void sndClick(){
-		Singleton<AudioManager>.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
+		AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
 		if(Vars.snd==1)Vars.snd = 0;
 		else Vars.snd = 1;
 		PlayerPrefs.SetInt("snd",Vars.snd);
@@ -74,20 +74,20 @@ public class menuManager : MonoBehaviour {
 	}
 
 	void rankClick(){
-		Singleton<AudioManager>.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
+		AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
 		Debug.Log("rankClick");
-		Singleton<AdMobManager>.Instance.showLeaderBoard();
+		AdMobManager.Instance.showLeaderBoard();
 	}
 
 	void achiveClick(){
-		Singleton<AudioManager>.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
+		AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
 		Debug.Log("achiveClick");
-		Singleton<AdMobManager>.Instance.showAchivement();
+		AdMobManager.Instance.showAchivement();
 	}
 
 	void reviewClick()
 	{
-		Singleton<AudioManager>.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
+		AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
 		string appUrl = "market://details?id=com.lormelin.blockpuzzle_1";
 		AndroidNativeUtility.OpenAppRatingPage(appUrl);
 	}
@@ -97,23 +97,23 @@ public class menuManager : MonoBehaviour {
 			if(isExit){
 				isExit = false;
 				exitPanel.transform.localPosition = new Vector3(2000,0,0);
-				Singleton<AdMobManager>.Instance.bannerShow(1);
+				AdMobManager.Instance.bannerShow(1);
 			}else{
 				isExit = true;
 				exitPanel.transform.localPosition = new Vector3(0,0,0);
-				Singleton<AdMobManager>.Instance.bannerShow(2);
+				AdMobManager.Instance.bannerShow(2);
 			}
 		}
 	}
 
 	void exitCancel(){
-		Singleton<AudioManager>.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
+		AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
 		isExit = false;
 		exitPanel.transform.localPosition = new Vector3(2000,0,0);
-		Singleton<AdMobManager>.Instance.bannerShow(1);
+		AdMobManager.Instance.bannerShow(1);
 	}
 	void exitGame(){
-		Singleton<AudioManager>.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
+		AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
 		Application.Quit();
 	}
 
@@ -130,8 +130,8 @@ public class menuManager : MonoBehaviour {
 	}
 
 	void adClick(){
-		Singleton<AudioManager>.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
-		SA.Common.Pattern.Singleton<AndroidGoogleAnalytics>.instance.SendEvent ("BannerClick", adName [adNum], "1", 1);
+		AudioManager.Instance.Play(Vars.soundSource.getSnd("snd_btn"));
+		AndroidGoogleAnalytics.instance.SendEvent ("BannerClick", adName [adNum], "1", 1);
 		Application.OpenURL (adUrls[adNum]);
 	}
 }
