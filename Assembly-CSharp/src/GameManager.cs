@@ -74,7 +74,7 @@ public class GameManager : MonoBehaviour {
 	void makeBack(){
 		for(int i=0;i<GameConstants.rows;i++){
 			for(int j=0;j<GameConstants.cols;j++){
-				GameObject item = (GameObject)NGUITools.AddChild(parent_back,back);
+				GameObject item = NGUITools.AddChild(parent_back,back);
 				float xx = GameConstants.rows*GameConstants.CellSize/2-GameConstants.CellSize/2;
 				float yy = GameConstants.cols*GameConstants.CellSize/2-GameConstants.CellSize/2;
 
@@ -108,7 +108,7 @@ public class GameManager : MonoBehaviour {
 
 	void makeCube(int x,int y,int type){
 		touchEnable = true;
-		GameObject item = (GameObject)NGUITools.AddChild(parent,cube);
+		GameObject item = NGUITools.AddChild(parent,cube);
 		float xx = GameConstants.rows*GameConstants.CellSize /2-GameConstants.CellSize/2;
 		float yy = GameConstants.cols*GameConstants.CellSize /2-GameConstants.CellSize/2;
 

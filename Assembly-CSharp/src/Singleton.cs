@@ -22,7 +22,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 					
 					if (_instance == null) {
 						GameObject singletonGo = new GameObject();
-						_instance = (T)singletonGo.AddComponent<T>();
+						_instance = singletonGo.AddComponent<T>();
 						singletonGo.name = (typeof(T)).ToString();
 						
 						DontDestroyOnLoad(singletonGo);
