@@ -18,9 +18,9 @@ namespace GADgetClientDLL
         public string m_devKey = "";
         public string m_app = "";
 
-        public GADgetClient.AD_TYPE m_adType;
+        public AD_TYPE m_adType;
         public float m_refresh_delay = 5.0F;
-        public UnityEngine.GameObject[] m_TargetMaterial;
+        public GameObject[] m_TargetMaterial;
 
 
         private string m_requestUrl = "";
@@ -69,7 +69,7 @@ namespace GADgetClientDLL
                 Texture2D texture = www.texture;
                 if (texture != null)
                 {
-                    foreach (UnityEngine.GameObject item in m_TargetMaterial)
+                    foreach (GameObject item in m_TargetMaterial)
                     {
                         if (item == null) continue;
                         if (item.GetComponent<MeshRenderer>().material.mainTexture != texture)
@@ -124,7 +124,7 @@ namespace GADgetClientDLL
                         Debug.Log(TAG + "RefreshLoop error=" + ex);
                     }
                 }
-                yield return new WaitForSeconds(string.IsNullOrEmpty(onnuri.refresh) ? m_refresh_delay : System.Convert.ToSingle(onnuri.refresh));
+                yield return new WaitForSeconds(string.IsNullOrEmpty(onnuri.refresh) ? m_refresh_delay : Convert.ToSingle(onnuri.refresh));
             }
         }
 
