@@ -97,13 +97,13 @@ public class MoreManager : MonoBehaviour
 		getGames( s );
 	}
 
-	public void getGames( string aaa )
+	public void getGames( string installedApps )
 	{
-		Debug.Log( aaa ); //all app package names
+		Debug.Log( installedApps ); //all app package names
 
 		// Wrapping the list in commas matches whole entries only, so "a.b.maze" is not found
 		// inside "a.b.mazerun".
-		string installed = "," + aaa + ",";
+		string installed = "," + installedApps + ",";
 		for( int i = 0 ; i < imgs.Length ; i ++ )
 		{
 			if( installed.Contains( "," + appname[i] + "," ) )
